@@ -195,9 +195,9 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 
         else if (String.Equals(args.purchasedProduct.definition.id, noAds_NonConsumable, StringComparison.Ordinal))
         {
+            AdManager.instance.RemoveAds();
             GameManager.instance.showAds = false;
             SaveLoadManager.SetPlayerInfo();
-            AdManager.instance.RemoveAds();
             if (!m_StoreController.products.WithID(noAds_NonConsumable).hasReceipt)
             {
                 MenuController.instance.OpenPopupSuccess();

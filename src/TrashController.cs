@@ -1,4 +1,5 @@
 using UnityEngine;
+using HedgehogTeam.EasyTouch;
 
 public class TrashController : MonoBehaviour {
     public GameObject popupTrashTutorial;
