@@ -12,6 +12,8 @@ public class Game
     public readonly string data;
     public Session session;
     public string screen;
+    /// <summary>What the stand-ins printed during the last Do.</summary>
+    public string printed;
 
     public Game(string data = null, int width = 1080, int height = 1920)
     {
@@ -24,7 +26,18 @@ public class Game
 
     public string Do(params string[] commands)
     {
-        foreach (var command in commands) screen = session.Do(command);
+        var console = Console.Out;
+        var writer = new StringWriter();
+        Console.SetOut(writer);
+        try
+        {
+            foreach (var command in commands) screen = session.Do(command);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        printed = writer.ToString();
         return screen;
     }
 
@@ -55,6 +68,16 @@ public class Game
         UnityEngine.Object.Destroy(gm.nextRing[1]);
         gm.InstantiateNextRing(1, queuedInner, queuedOuter);
         game.Do("wait 0");
+        return game;
+    }
+
+    /// <summary>A started game with a board full but for (4,4), no three alike in a line, and a red
+    /// ring queued for that cell; no gift waiting and no free unlock.</summary>
+    public static Game FullBoard()
+    {
+        var rings = Enumerable.Range(0, 24).Select(i => new[] { i % 5, i / 5, 0, (i % 5 + 2 * (i / 5)) % 5 + 1 }).ToArray();
+        var game = Board(0, 3, rings);
+        gm.giftBoxController.giftUnlockIsFree = false;
         return game;
     }
 
