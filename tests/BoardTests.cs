@@ -84,7 +84,7 @@ public class BoardTests
     }
 
     [Fact]
-    public void ScoreFillsTheMeterAndGiftsComeHammerThenBrushThenAny()
+    public void ScoreFillsTheMeterAndTheFirstGiftIsAHammerThatBreaksARingThenABrush()
     {
         var game = Game.Board(0, 1, new[] { 4, 4, 0, 3 });
         gm.giftScore = 200;

@@ -163,7 +163,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj)
         {
-            var go = obj as GameObject ?? ((Component)obj).go;
+            var go = (GameObject)obj;
             if (!toDestroy.Any(g => ReferenceEquals(g, go))) toDestroy.Add(go);
         }
 
