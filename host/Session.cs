@@ -104,10 +104,7 @@ public class Session
             {
                 text.Append("  " + y + " |");
                 for (int x = 0; x < gm.gridWidth; x++)
-                {
-                    var cell = Find("Grid_" + x + "_" + y);
-                    text.Append(" " + Ring(cell?.GetComponentInChildren<RingObjectController>(), ".."));
-                }
+                    text.Append(" " + Ring(gm.grids2D[x, y].GetComponentInChildren<RingObjectController>(), ".."));
                 text.AppendLine();
             }
             text.AppendLine("  queue: " + string.Join(" ", Enumerable.Range(1, 3).Select(i => Ring(gm.nextRingTransform[i].GetComponentInChildren<RingObjectController>(), "--"))));

@@ -54,8 +54,13 @@ namespace UnityEngine
                 invokes.RemoveAt(index);
                 Call(inv.owner, inv.method);
             }
-            foreach (var go in toDestroy.ToList()) DestroyNow(go);
-            toDestroy.Clear();
+            // an OnDestroy may destroy more objects; they go in the same frame
+            while (toDestroy.Count > 0)
+            {
+                var go = toDestroy[0];
+                toDestroy.RemoveAt(0);
+                DestroyNow(go);
+            }
             if (pendingScene != null)
             {
                 string scene = pendingScene;
