@@ -1143,12 +1143,12 @@ public class GameManager : MonoBehaviour {
       achievementRookieUnlocked = true;
       GameServicesManager.instance.UnlockAchievement("YOUR_ROOKIE_ACHIEVEMENT_ID");
     }
-    else if (!achievementStrategistUnlocked && score >= 2500)
+    if (!achievementStrategistUnlocked && score >= 2500)
     {
       achievementStrategistUnlocked = true;
       GameServicesManager.instance.UnlockAchievement("YOUR_STRATEGIST_ACHIEVEMENT_ID");
     }
-    else if (!achievementRingMasterUnlocked && score >= 5000)
+    if (!achievementRingMasterUnlocked && score >= 5000)
     {
       achievementRingMasterUnlocked = true;
       GameServicesManager.instance.UnlockAchievement("YOUR_RING_MASTER_ACHIEVEMENT_ID");
