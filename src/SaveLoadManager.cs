@@ -51,7 +51,7 @@ public static class SaveLoadManager {
         if (File.Exists(Application.persistentDataPath + "/playerInfo.sav"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = new FileStream(Application.persistentDataPath + "/playerInfo.sav", FileMode.Open);
+            using FileStream file = new FileStream(Application.persistentDataPath + "/playerInfo.sav", FileMode.Open);
             PlayerInfo data = bf.Deserialize(file) as PlayerInfo;
             file.Close();
 
@@ -174,7 +174,7 @@ public static class SaveLoadManager {
         if (File.Exists(Application.persistentDataPath + "/game.sav"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = new FileStream(Application.persistentDataPath + "/game.sav", FileMode.Open);
+            using FileStream file = new FileStream(Application.persistentDataPath + "/game.sav", FileMode.Open);
             GameData data = bf.Deserialize(file) as GameData;
             file.Close();
 
