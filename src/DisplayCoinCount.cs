@@ -83,7 +83,8 @@ public class DisplayCoinCount : MonoBehaviour
 
     /// <summary>
     /// Counts the shown value from the current total towards double, then writes the exact doubled
-    /// value. Above 100 it steps by 2 per frame, so 150 takes 75 frames to reach 300.
+    /// value and places it for its digit count. Above 100 it steps by 2 per frame, so 150 takes 75
+    /// frames to reach 300.
     /// </summary>
     IEnumerator Counter(int coinCount)
     {
@@ -105,6 +106,8 @@ public class DisplayCoinCount : MonoBehaviour
         // Sets the exact doubled total, whichever step and count the loop ended on.
         tempCoinCount = 2 * currentCoinCount;
         CoinCountText.text = tempCoinCount.ToString();
+        currentCoinCount = tempCoinCount;
+        DetermineCoinCountPosition();
         doubleCoinStamp.SetActive(true);
         SoundManager.instance.PlaySingle(doubledStampClip);
     }
