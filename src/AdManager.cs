@@ -107,13 +107,14 @@ public class AdManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Every result is currently ignored, so no reward is granted here.
+	/// Only a finished ad doubles the coins; a skipped or failed one grants nothing.
 	/// </summary>
 	private void RewardedAdCallbackHandler(ShowResult result)
 	{
 		switch (result)
 		{
 		case ShowResult.Finished:
+            GameManager.instance.DoubleCoins();
             break;
 		case ShowResult.Skipped:
 			break;

@@ -771,15 +771,13 @@ public class MenuController : MonoBehaviour
     }
 
     /// <summary>
-    /// Coins are doubled right after the ad is requested, without waiting for the ad to finish.
+    /// Coins are doubled by the rewarded ad's callback, once the ad has been watched to the end.
     /// </summary>
     void DoubleCoinsYes()
     {
         AdManager.instance.ShowRewardedAd();
 
         SoundManager.instance.musicSource.Play();
-
-        GameManager.instance.DoubleCoins();
 
         popupDoubleCoins.SetActive(false);
 
