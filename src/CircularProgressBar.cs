@@ -26,7 +26,7 @@ public class CircularProgressBar : MonoBehaviour
     public void UpdateProgressBar()
     {
         // giftTotal of zero gives an infinite step, so callers must keep it positive.
-        float onePart = (float)360 / (float)GameManager.instance.giftTotal;
+        float onePart = 360f / GameManager.instance.giftTotal;
         if (GameManager.instance.giftScore < 0.5f * GameManager.instance.giftTotal)
         {
             float tempRightRingRotationAngle = GameManager.instance.giftScore * onePart;

@@ -522,7 +522,7 @@ public class GameManager : MonoBehaviour {
         float newX = originPos.x + x + (spaceBetweenRows * x);
         float newY = originPos.y + y + (spaceBetweenColumns * y);
         // gridCell = instance of type GameObject
-        gridCell = Instantiate(gridPrefab, new Vector3(newX, newY, newZ), Quaternion.identity) as GameObject;
+        gridCell = Instantiate(gridPrefab, new Vector3(newX, newY, newZ), Quaternion.identity);
         gridCell.name = "Grid_" + x + "_" + y;
         gridCell.transform.parent = grid;        
         var tempteGM = gridCell.GetComponent<GridManager>();
@@ -753,11 +753,11 @@ public class GameManager : MonoBehaviour {
     Vector3 tempGridPos = tempGridManager.transform.position;
     if (deviceAspectRatio < 1.5f)
     {
-      ringObject = Instantiate(ringPrefabHD, tempGridPos, Quaternion.identity) as GameObject;
+      ringObject = Instantiate(ringPrefabHD, tempGridPos, Quaternion.identity);
     }
     else
     {
-      ringObject = Instantiate(ringPrefab, tempGridPos, Quaternion.identity) as GameObject;
+      ringObject = Instantiate(ringPrefab, tempGridPos, Quaternion.identity);
     }
     ringObject.transform.parent = tempGridManager.transform;
     ringObject.transform.localPosition = new Vector3(0, 0, -0.5f);
@@ -821,11 +821,11 @@ public class GameManager : MonoBehaviour {
   {
     if (deviceAspectRatio < 1.5f)
     {
-      ringObject = Instantiate(ringPrefabHD, Vector3.zero, Quaternion.identity) as GameObject;
+      ringObject = Instantiate(ringPrefabHD, Vector3.zero, Quaternion.identity);
     }
     else
     {
-      ringObject = Instantiate(ringPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+      ringObject = Instantiate(ringPrefab, Vector3.zero, Quaternion.identity);
     }
    
 

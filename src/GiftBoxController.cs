@@ -154,7 +154,7 @@ public class GiftBoxController : MonoBehaviour {
         }
 
         Vector3 posTemp = transform.position;
-        gift = Instantiate(giftPrefab, posTemp, Quaternion.identity) as GameObject;
+        gift = Instantiate(giftPrefab, posTemp, Quaternion.identity);
         gift.transform.parent = transform;
         gift.transform.localPosition = new Vector3(0.0f, 0.0f, -1.5f);
         gift.SetActive(false);
