@@ -153,8 +153,7 @@ public class GiftBoxController : MonoBehaviour {
             giftPrefab = giftPrefabs[giftIndex];
         }
 
-        Vector3 posTemp = transform.position;
-        gift = Instantiate(giftPrefab, posTemp, Quaternion.identity);
+        gift = Instantiate(giftPrefab, transform.position, Quaternion.identity);
         gift.transform.parent = transform;
         gift.transform.localPosition = new Vector3(0.0f, 0.0f, -1.5f);
         gift.SetActive(false);

@@ -246,8 +246,7 @@ public class GiftController : MonoBehaviour {
 
         yield return breakAnimationDelay;
         SoundManager.instance.PlaySingle(gM.ringBreakClip);
-        int colorIndex = ringObjectController.outerRingColor;
-        gM.breakFX.startColor = GameManager.instance.colorArray[colorIndex];
+        gM.breakFX.startColor = GameManager.instance.colorArray[ringObjectController.outerRingColor];
         gM.breakFX.Play();
         ringObjectController.DestroyRingObject();
         giftBoxController.RestartGiftCount();

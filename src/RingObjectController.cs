@@ -312,9 +312,7 @@ public class RingObjectController : MonoBehaviour {
         //Removing from GameManager arrays
         GameManager.instance.ringsOnBoard.Remove(this);
 
-        int x = xCoord;
-        int y = yCoord;
-        GameManager.instance.ringsOnBoard2D[x, y] = null;
+        GameManager.instance.ringsOnBoard2D[xCoord, yCoord] = null;
 
         //Removing from Grid Manager
         gM.ringWithin = null;
