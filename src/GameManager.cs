@@ -525,10 +525,10 @@ public class GameManager : MonoBehaviour {
         gridCell = Instantiate(gridPrefab, new Vector3(newX, newY, newZ), Quaternion.identity);
         gridCell.name = "Grid_" + x + "_" + y;
         gridCell.transform.parent = grid;        
-        var tempteGM = gridCell.GetComponent<GridManager>();
-        tempteGM.xCoord = x;
-        tempteGM.yCoord = y;
-        grids2D[x, y] = tempteGM;
+        var tempGridManager = gridCell.GetComponent<GridManager>();
+        tempGridManager.xCoord = x;
+        tempGridManager.yCoord = y;
+        grids2D[x, y] = tempGridManager;
       }
     }
     // lasty place the grid system someplace up
@@ -632,10 +632,10 @@ public class GameManager : MonoBehaviour {
     {
       isControlled = false;
     }
-    int initCircleColorIndex;
+    int innerCircleColorIndex;
     int outerRingColorIndex;
     int numOfInitialPair = initialControlledColorPairs.GetLength(0);
-    int numOfMaster = controlledColorPairs.GetLength(0);
+    int numOfControlledPair = controlledColorPairs.GetLength(0);
     int numOfLast = lastControlledColorPairs.GetLength(0);
 
     if (randomnessRate == 3)
@@ -643,12 +643,12 @@ public class GameManager : MonoBehaviour {
       if (isControlled)
       {
         int n2 = UnityEngine.Random.Range(0, numOfInitialPair);
-        initCircleColorIndex = initialControlledColorPairs[n2, 0];
+        innerCircleColorIndex = initialControlledColorPairs[n2, 0];
         outerRingColorIndex = initialControlledColorPairs[n2, 1];
       }
       else
       {
-        initCircleColorIndex = 0;
+        innerCircleColorIndex = 0;
         outerRingColorIndex = OuterRingRandomColorIndex();
       }
     }
@@ -656,13 +656,13 @@ public class GameManager : MonoBehaviour {
     {
       if (isControlled)
       {
-        int n2 = UnityEngine.Random.Range(0, numOfMaster);
-        initCircleColorIndex = controlledColorPairs[n2, 0];
+        int n2 = UnityEngine.Random.Range(0, numOfControlledPair);
+        innerCircleColorIndex = controlledColorPairs[n2, 0];
         outerRingColorIndex = controlledColorPairs[n2, 1];
       }
       else
       {
-        initCircleColorIndex = 0;
+        innerCircleColorIndex = 0;
         outerRingColorIndex = OuterRingRandomColorIndex();
       }
     }
@@ -671,28 +671,28 @@ public class GameManager : MonoBehaviour {
       if (isControlled)
       {
         int n2 = UnityEngine.Random.Range(0, numOfLast);
-        initCircleColorIndex = lastControlledColorPairs[n2, 0];
+        innerCircleColorIndex = lastControlledColorPairs[n2, 0];
         outerRingColorIndex = lastControlledColorPairs[n2, 1];
       }
       else
       {
-        initCircleColorIndex = 0;
+        innerCircleColorIndex = 0;
         outerRingColorIndex = OuterRingRandomColorIndex();
       }
     }
     else if (isControlled)
     {
-      initCircleColorIndex = OuterRingRandomColorIndex();
+      innerCircleColorIndex = OuterRingRandomColorIndex();
       outerRingColorIndex = OuterRingRandomColorIndex();
     }
     else
     {
-      initCircleColorIndex = 0;
+      innerCircleColorIndex = 0;
       outerRingColorIndex = OuterRingRandomColorIndex();
     }
 
     int[] colorIndexArray = new int[2];
-    colorIndexArray[0] = initCircleColorIndex;
+    colorIndexArray[0] = innerCircleColorIndex;
     colorIndexArray[1] = outerRingColorIndex;
     return colorIndexArray;
 

@@ -87,19 +87,19 @@ public class UIDisplayController : MonoBehaviour
         }
         // Four digits sit at x = 0. For example, an icon width of 1 with two digits gives x =
         // -0.65.
-        Vector3 textWidth = highestScoreIcon.bounds.size;
+        Vector3 highestScoreIconWidth = highestScoreIcon.bounds.size;
         switch(containerNum)
         {
             case 1:
-            highestScoreContainer.transform.localPosition = new Vector3(-textWidth.x * 0.9f, 3.25f,  -0.5f);
+            highestScoreContainer.transform.localPosition = new Vector3(-highestScoreIconWidth.x * 0.9f, 3.25f,  -0.5f);
             break;
 
             case 2:
-            highestScoreContainer.transform.localPosition = new Vector3(-textWidth.x * 0.65f, 3.25f,  -0.5f);
+            highestScoreContainer.transform.localPosition = new Vector3(-highestScoreIconWidth.x * 0.65f, 3.25f,  -0.5f);
             break;
 
             case 3:
-            highestScoreContainer.transform.localPosition = new Vector3(-textWidth.x * 0.35f, 3.25f,  -0.5f);
+            highestScoreContainer.transform.localPosition = new Vector3(-highestScoreIconWidth.x * 0.35f, 3.25f,  -0.5f);
             break;
 
             case 4:
@@ -107,15 +107,15 @@ public class UIDisplayController : MonoBehaviour
             break;
 
             case 5:
-            highestScoreContainer.transform.localPosition = new Vector3(textWidth.x * 0.35f, 3.25f, -0.5f);
+            highestScoreContainer.transform.localPosition = new Vector3(highestScoreIconWidth.x * 0.35f, 3.25f, -0.5f);
             break;
 
             case 6:
-            highestScoreContainer.transform.localPosition = new Vector3(textWidth.x * 0.7f, 3.25f, -0.5f);
+            highestScoreContainer.transform.localPosition = new Vector3(highestScoreIconWidth.x * 0.7f, 3.25f, -0.5f);
             break;
 
             case 7:
-            highestScoreContainer.transform.localPosition = new Vector3(textWidth.x * 1.05f, 3.25f,  -0.5f);
+            highestScoreContainer.transform.localPosition = new Vector3(highestScoreIconWidth.x * 1.05f, 3.25f,  -0.5f);
             break;
         }
     }
